@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+
+namespace CalmeVan.CustomControl
+{
+    public class BorderlessEditor : Editor
+    {
+        public BorderlessEditor()
+        { }
+    }
+    public class BorderlessEntry : Entry
+    {
+        public BorderlessEntry()
+        { }
+    }
+}

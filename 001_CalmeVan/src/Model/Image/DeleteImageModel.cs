@@ -1,0 +1,11 @@
+namespace CalmeVan.Model.Image
+{
+    public class DeleteImageModel
+    {
+        public bool IsSuccess { get; set; }
+        public object Data { get; set; }
+        public string Remark { get; set; }
+        public string ErrorMessage { get; set; }
+    }
+    
+}

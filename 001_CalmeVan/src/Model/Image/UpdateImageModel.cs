@@ -1,0 +1,6 @@
+namespace CalmeVan.Model.Image
+{
+    public class UpdateImageModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using MagicGradients;
+
+namespace CalmeVan.Model.Map
+{
+    public class MapAddressModel
+    {
+        public string Address { get; set; }
+    }
+}

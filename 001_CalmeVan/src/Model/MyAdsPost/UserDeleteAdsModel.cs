@@ -1,0 +1,6 @@
+namespace CalmeVan.Model.MyAdsPost
+{
+    public class UserDeleteAdsModel
+    {
+    }
+}

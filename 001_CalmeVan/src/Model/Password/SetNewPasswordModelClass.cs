@@ -1,0 +1,6 @@
+namespace CalmeVan.Model.Password
+{
+    public class SetNewPasswordModelClass
+    {
+    }
+}

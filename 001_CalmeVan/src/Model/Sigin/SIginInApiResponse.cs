@@ -1,0 +1,8 @@
+namespace CalmeVan.Model.Sigin
+{
+    public class SIginInApiResponse
+    {
+        public string email { get; set; }
+        public string password { get; set; }
+    }
+}

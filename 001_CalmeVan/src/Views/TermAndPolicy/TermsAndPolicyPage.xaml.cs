@@ -1,0 +1,23 @@
+using CalmeVan.AppResources;
+using CalmeVan.AppResources.Fonts;
+using CalmeVan.Views.Profile;
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace CalmeVan.Views.TermAndPolicy
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class TermsAndPolicyPage : ContentPage
+    {
+        public TermsAndPolicyPage()
+        {
+            InitializeComponent();
+        }
+
+        private async void ImageButton_Clicked(object sender, EventArgs e)
+        {
+            await Application.Current.MainPage.Navigation.PushAsync(new UserProfilePage());
+        }
+    }
+}
