@@ -20,7 +20,9 @@ namespace CalmeVan.Constants
         public static string MyLongitude  = " ";
        public static string MyArea = " ";
         
-        public const string ApiWebUrl = "http://203.0.113.10:8080/";
+        public static readonly string ApiWebUrl = System.Environment.GetEnvironmentVariable("CALMEVAN_API_URL") ?? "http://203.0.113.10:8080/";
+
+        public static readonly string GoogleMapsUrl = System.Environment.GetEnvironmentVariable("CALMEVAN_MAPS_URL") ?? "https://maps.googleapis.com/";
     }
     
 }

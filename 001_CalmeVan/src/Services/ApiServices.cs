@@ -50,7 +50,7 @@ namespace CalmeVan.Services
         public ApiServices()
         {
             client = new HttpClient();
-            client.BaseAddress = new System.Uri("http://203.0.113.7:8080/");
+            client.BaseAddress = new System.Uri(Constants.AppConstants.ApiWebUrl);
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
         }
 
@@ -114,7 +114,7 @@ namespace CalmeVan.Services
                     password = password
                 });
                 var httpclient = new HttpClient();
-                httpclient.BaseAddress = new System.Uri("http://203.0.113.7:8080/");
+                httpclient.BaseAddress = new System.Uri(Constants.AppConstants.ApiWebUrl);
                 var httpContent = new StringContent(json, Encoding.UTF8, "application/json");
                 var response = await httpclient.PostAsync("api/HouseOwnerProfilePage/Signin", httpContent);
                 response.EnsureSuccessStatusCode();

@@ -8,7 +8,7 @@ using System.Collections.ObjectModel;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 
-using CalmeVan.Services.ApiServices;
+using static CalmeVan.Services.ApiServices;
 using System.Windows.Input;
 using CalmeVan.Model.AsdPost;
 using CalmeVan.Model.District;
@@ -791,15 +791,15 @@ namespace CalmeVan.ViewModel.AdsPost
              {
              new RoomTypeJsonModelClass {
               RoomType = "Fully Furnished",
-              RoomTypeImage = ImageSource.FromResource("PickupPin.png", null)
+              RoomTypeImage = ImageSource.FromResource("PickupPin.png", (System.Reflection.Assembly)null)
 
          }, new RoomTypeJsonModelClass {
               RoomType = "Semi Furnished",
-              RoomTypeImage = ImageSource.FromResource("PickupPin.png", null)
+              RoomTypeImage = ImageSource.FromResource("PickupPin.png", (System.Reflection.Assembly)null)
 
          },new RoomTypeJsonModelClass {
               RoomType = "Non Furnished",
-              RoomTypeImage = ImageSource.FromResource("PickupPin.png", null)
+              RoomTypeImage = ImageSource.FromResource("PickupPin.png", (System.Reflection.Assembly)null)
 
          }
              };

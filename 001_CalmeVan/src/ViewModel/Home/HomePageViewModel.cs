@@ -2,7 +2,7 @@ using Acr.UserDialogs;
 using CalmeVan.Constants;
 using CalmeVan.Model.Home;
 using CalmeVan.Model.Version;
-using CalmeVan.Services.ApiServices;
+using CalmeVan.Services;
 using CalmeVan.Views.UpdateAvailable;
 using Plugin.Connectivity;
 using Plugin.Toasts;

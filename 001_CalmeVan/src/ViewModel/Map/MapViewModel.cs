@@ -1,6 +1,6 @@
 using CalmeVan.Model.Home;
 using CalmeVan.Model.SearchBoxMap;
-using CalmeVan.Services.ApiServices;
+using CalmeVan.Services;
 using CalmeVan.Services.SearchMap;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 using Acr.UserDialogs;
 using CalmeVan.Constants;
 using CalmeVan.Model.MyAdsPost;
-using CalmeVan.Services.ApiServices;
+using CalmeVan.Services;
 using Plugin.Connectivity;
 using System;
 using System.Collections.ObjectModel;

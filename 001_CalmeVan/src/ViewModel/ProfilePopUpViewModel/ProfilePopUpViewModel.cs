@@ -8,13 +8,11 @@ using Rg.Plugins.Popup;
 using CalmeVan.Services;
 using Plugin.Connectivity;
 using Acr.UserDialogs;
-using CalmeVan.Views.Login;
 using CalmeVan.Model.SignUP;
 using CalmeVan.Model.CommonResponse;
 using Xamarin.Essentials;
 using CalmeVan.Model.Password;
 using CalmeVan.Model.Profile;
-using PopupPageHomePage = CalmeVan.Views.HomePage.PopupViewHomePage.PopupPageHomePage;
 
 namespace CalmeVan.ViewModel.ProfilePopUpViewModel
 {

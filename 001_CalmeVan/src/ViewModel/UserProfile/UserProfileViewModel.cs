@@ -9,14 +9,12 @@ using CalmeVan.Model.Profile;
 using CalmeVan.Services;
 using CalmeVan.Views.Dashboard;
 using CalmeVan.Views.TermAndPolicy;
-using CalmeVan.Views.UserAdsPost;
 using Plugin.Connectivity;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using PopupPageHomePage = CalmeVan.Views.HomePage.PopupViewHomePage.PopupPageHomePage;
 using System.IO;
 using System.Runtime.CompilerServices;
 

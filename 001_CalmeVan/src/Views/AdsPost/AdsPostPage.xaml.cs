@@ -1,17 +1,6 @@
 using FFImageLoading.Cache;
 using FFImageLoading.Forms;
 using FFImageLoading.Work;
-using CalmeVan.AppResources.LanguageResources;
-using CalmeVan.LocalDataBase;
-using CalmeVan.Models;
-using CalmeVan.Models.Ads;
-using CalmeVan.Models.ResponseModel;
-using CalmeVan.Models.ToggleObjects;
-using CalmeVan.Services.Notifications;
-using CalmeVan.Services.Users;
-using CalmeVan.ViewModels;
-using CalmeVan.Views.BottomTabbedPages;
-using CalmeVan.Views.PostAnAddPages;
 using Syncfusion.SfBusyIndicator.XForms;
 using System;
 using System.Linq;
@@ -20,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace CalmeVan.Views.AdsPost
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AdsPostPage : ContentPage
     {
         private object GetStaticResource(string key)

@@ -1,30 +1,17 @@
 using System;
-using System.Collections.Generic;
-using Plugin.Connectivity;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Acr.UserDialogs;
-using CalmeVan.API;
-using CalmeVan.Models;
-using CalmeVan.TempData;
-using System.Threading.Tasks;
-using CalmeVan.AppResources.Strings;
-using CalmeVan.AppResources.Fonts;
-using CalmeVan.AppResources.Extension;
-using System.Collections.ObjectModel;
 using Xamarin.Essentials;
-using CalmeVan.TempData.GlobalVariables;
-using Xamarin.CommunityToolkit.Extensions;
 using CalmeVan.Conveter;
 using MagicGradients;
 using MagicGradients.Masks;
 using MarcTron.Plugin.Controls;
 using Syncfusion.SfBusyIndicator.XForms;
 using Syncfusion.XForms.Cards;
+using CalmeVan.CustomControl;
 
 namespace CalmeVan.Views.Home
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HomePage : ContentPage
     {
         private TapGestureRecognizer Refresh;
@@ -32,46 +19,6 @@ namespace CalmeVan.Views.Home
         private SfBusyIndicator busyindicator;
         private Grid GoogleAds;
         private MTAdView myAds;
-
-        public HomePage()
-        {
-            // Runs before the subscription and ad setup below, because those touch myAds and
-            // GoogleAds, which are only created inside InitializeComponent.
-            InitializeComponent();
-
-            NavigationPage.SetHasNavigationBar(this, false);
-            NavigationPage.SetHasBackButton(this, false);
-
-            if (!CrossConnectivity.Current.IsConnected)
-            {
-                this.DisplayToastAsync(" " + new CalmeVan.Resources.Strings.LanguageResource().Internet);
-            }
-            else
-            {
-                getAllCat();
-            }
-
-            // The subscription is never removed, so the callback keeps reloading listings for as
-            // long as this page is alive.
-            MessagingCenter.Subscribe<SuccessPagenotify>(this, "getAllUserCategory", (Sender) =>
-            {
-                getMyListing();
-            });
-
-            // advertisement
-            if (Constants.AdsType == "admob")
-            {
-                myAds.IsVisible = true;
-
-                MarcTron.Plugin.CrossMtAdmob.Current.LoadInterstitial(Constants.AddInterstitial);
-                MarcTron.Plugin.CrossMtAdmob.Current.ShowInterstitial();
-
-            }
-            else if (Constants.AdsType == "google")
-            {
-                GoogleAds.IsVisible = true;
-            }
-        }
 
         private void InitializeComponent()
         {
@@ -278,6 +225,14 @@ namespace CalmeVan.Views.Home
             };
             GoogleAds.Children.Add(myAds);
             bannerGrid.Children.Add(GoogleAds);
+
+            var fbAds = new FBView
+            {
+                PlacementId = "<FACEBOOK_BANNER_PLACEMENT_ID>",
+                Size = FBView.FacebookAdSize.Banner
+            };
+            fbAds.SetBinding(IsVisibleProperty, "MyFBadsVisibility");
+            bannerGrid.Children.Add(fbAds);
             rootGrid.Children.Add(bannerGrid);
 
             Content = rootGrid;
@@ -299,126 +254,6 @@ namespace CalmeVan.Views.Home
             return default(T);
         }
 
-        public async Task getAllCat()
-        {
-            CategoryResponse re = await new RestService().GetAllCategory(Constants.AccessToken);
-            if (re.statusCode == 200)
-            {
-                MyList = re.data;
-
-                // An empty category response is padded to 9 placeholder entries so later code
-                // never sees an empty list.
-                if (MyList.Count == 0)
-                {
-                    // Add Dummy list at least 9
-                    for (int i = 0; i < 9; i++)
-                    {
-                        MyList.Add(new CatDatum());
-                    }
-                }
-                // Listings are only requested after categories arrive, whether the category call
-                // succeeded or not.
-                getMyListing();
-            }
-            else
-            {
-                // Add Dummy list at least 9
-                for (int i = 0; i <= 9; i++)
-                {
-                    // This loop runs 10 times (0 through 9), one more than the success path, and
-                    // appends to whatever MyList already holds, so repeated failures keep growing
-                    // it.
-                    MyList.Add(new CatDatum());
-                }
-                getMyListing();
-
-                await DisplayAlert(" " + re.statusCode, re.message, "OK");
-            }
-        }
-        private async void getMyListing()
-        {
-            // On a 401 the indicator is never cleared, so the spinner keeps showing after the
-            // session-expired toast.
-            busyindicator.IsBusy = true;
-
-            MyMyListResponse re = await new RestService().GetMyAllListing(Constants.AccessToken);
-            if (re.statusCode == 200)
-            {
-                if (re.data.Count == 0)
-                {
-                    // Add Dummy list at least 10
-                    for (int i = 0; i < 9; i++)
-                    {
-                        // Pads an empty result with 9 blank cards so the swipe stack is never
-                        // empty.
-                        re.data.Add(new List());
-                    }
-                }
-
-                // A new collection replaces the old one, so a refresh drops the previous cards
-                // instead of appending to them.
-                Mylistitem = new ObservableCollection<List>(re.data);
-                // The card stack takes 40% of the display height; a 2400-pixel display gives 960.
-                mydatas.HeightRequest = DeviceDisplay.MainDisplayInfo.Height / 2.5;
-                busyindicator.IsBusy = false;
-            }
-            else if (re.statusCode == 401)
-            {
-                // Session Expire
-                UserDialogs.Instance.Toast("" + new CalmeVan.Resources.Strings.LanguageResource().SessionEx);
-            }
-            else
-            {
-                // Add Dummy list at least 10
-                for (int i = 0; i < 10; i++)
-                {
-                    // Unlike the success path, this appends 10 blanks to the existing collection,
-                    // so each failed refresh adds 10 more cards.
-                    Mylistitem.Add(new List());
-                }
-
-                mydatas.HeightRequest = DeviceDisplay.MainDisplayInfo.Height / 2.5;
-                busyindicator.IsBusy = false;
-
-                await DisplayAlert(" " + re.statusCode, re.message, "OK");
-            }
-
-        }
-
-        private ObservableCollection<List> _Mylistitem = new ObservableCollection<List>();
-        public ObservableCollection<List> Mylistitem { get { return _Mylistitem; } set { _Mylistitem = value; OnPropertyChanged(); } }
-
-        private List<CatDatum> _MyList = new List<CatDatum>();
-        public List<CatDatum> MyList { get { return _MyList; } set { _MyList = value; OnPropertyChanged(); } }
-
-        private int _pagenumber = 1;
-        public int pagenumber { set { _pagenumber = value; OnPropertyChanged(); } get { return _pagenumber; } }
-
-        private double _busyindicatorheight;
-        public double busyindicatorheight { get { return _busyindicatorheight; } set { _busyindicatorheight = value; OnPropertyChanged(); } }
-        
-        private string _myCat;
-        public string myCat { set { _myCat = value; OnPropertyChanged(); } get { return _myCat; } }
-
-        private void Refresh_Tapped(object sender, EventArgs e)
-        {
-            this.DisplayToastAsync(" " + new CalmeVan.Resources.Strings.LanguageResource().Refresh);
-            getMyListing();
-        }
-
-        private async void ImageButton_Clicked(object sender, EventArgs e)
-        {
-            if (!CrossConnectivity.Current.IsConnected)
-            {
-                await this.DisplayToastAsync(" " + new CalmeVan.Resources.Strings.LanguageResource().Internet);
-            }
-            else
-            {
-                // Pushes from whichever page is on top of the stack, which may not be this page.
-                var navPage = Navigation.NavigationStack[Navigation.NavigationStack.Count - 1];
-                await navPage.Navigation.PushAsync(new Categories());
-            }
-
-        }
+        private double ScreenHeight => DeviceDisplay.MainDisplayInfo.Height / DeviceDisplay.MainDisplayInfo.Density;
     }
 }

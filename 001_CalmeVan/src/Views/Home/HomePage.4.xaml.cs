@@ -1,14 +1,9 @@
 using FFImageLoading.Forms;
 using FFImageLoading.Transformations;
 using Xamarin.Forms;
-using CalmeVan.VModel;
 using Xamarin.Forms.PancakeView;
 using CalmeVan.Conveter;
 using CalmeVan.Services;
-using CalmeVan.AppResources;
-using CalmeVan.Enums;
-using CalmeVan.MapPages;
-using static CalmeVan.AppResources.Settings;
 using Xamarin.Essentials;
 using CalmeVan.CustomControl;
 using Syncfusion.SfBusyIndicator.XForms;
@@ -17,7 +12,7 @@ namespace CalmeVan.Views.Home
 {
     public partial class HomePage : ContentPage
     {
-        private DataTemplate CreateImageItemTemplate()
+        private DataTemplate CreateProductImageTemplate()
         {
             // The factory runs once per item, so each item gets its own image and indicator.
             return new DataTemplate(() =>

@@ -9,7 +9,6 @@ using CalmeVan.ViewModel.Home;
 using Syncfusion.XForms.Cards;
 using CalmeVan.Model.Home;
 using CalmeVan.Model.Filter;
-using CalmeVan.ApiServices;
 using CalmeVan.Constants;
 using Rg.Plugins.Popup.Services;
 using CalmeVan.Views.Filter;

@@ -2,7 +2,6 @@ using CalmeVan.Helpers;
 using CalmeVan.Model.SearchBoxMap;
 using CalmeVan.ViewModel.Map;
 using Rg.Plugins.Popup.Extensions;
-using RedCorners.Forms;
 using System;
 using System.Linq;
 using Syncfusion.XForms.ComboBox;

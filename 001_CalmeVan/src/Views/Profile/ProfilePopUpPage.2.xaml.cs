@@ -1,6 +1,5 @@
 using Xamarin.Essentials;
 using Plugin.Connectivity;
-using RedCorners.Forms;
 using Rg.Plugins.Popup.Services;
 using System.Net.Http;
 using Xamarin.Forms;
@@ -8,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace CalmeVan.Views.Profile
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ProfilePopUpPage : Rg.Plugins.Popup.Pages.PopupPage
     {
         /// <summary>

@@ -11,7 +11,6 @@ using Xamarin.Forms.Xaml;
 
 namespace CalmeVan.Views.Profile
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class UserProfilePage : ContentPage
     {
         private UserProfilePage MyUserProfilePage;
@@ -20,11 +19,6 @@ namespace CalmeVan.Views.Profile
         private CachedImage Myimage;
         private Grid IndictorGrid;
         private SfBusyIndicator listbusyindicator;
-
-        public UserProfilePage()
-        {
-            InitializeComponent();
-        }
 
         private void InitializeComponent()
         {

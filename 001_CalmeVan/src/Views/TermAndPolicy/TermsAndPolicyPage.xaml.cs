@@ -1,5 +1,3 @@
-using CalmeVan.AppResources;
-using CalmeVan.AppResources.Fonts;
 using CalmeVan.Views.Profile;
 using System;
 using Xamarin.Forms;

@@ -1,0 +1,123 @@
+// Stand-in for Syncfusion.SfComboBox.XForms: an editable combo box; typing sets Text and raises
+// ValueChanged, choosing sets SelectedItem and raises SelectionChanged.
+using System;
+using System.Collections;
+using Syncfusion.Licensing;
+using Xamarin.Forms;
+
+namespace Syncfusion.XForms.ComboBox
+{
+    public class SelectionChangedEventArgs : EventArgs
+    {
+        public object Value { get; set; }
+    }
+
+    public class ValueChangedEventArgs : EventArgs
+    {
+        public string Value { get; set; }
+    }
+
+    public class SfComboBox : View
+    {
+        public static readonly BindableProperty ItemPaddingProperty =
+            BindableProperty.Create(nameof(ItemPadding), typeof(Thickness), typeof(SfComboBox), default(Thickness));
+
+        public static readonly BindableProperty MaximumDropDownHeightProperty =
+            BindableProperty.Create(nameof(MaximumDropDownHeight), typeof(double), typeof(SfComboBox), 400d);
+
+        public static readonly BindableProperty ShowBorderProperty =
+            BindableProperty.Create(nameof(ShowBorder), typeof(bool), typeof(SfComboBox), true);
+
+        public static readonly BindableProperty DataSourceProperty =
+            BindableProperty.Create(nameof(DataSource), typeof(IEnumerable), typeof(SfComboBox), null);
+
+        public static readonly BindableProperty BorderColorProperty =
+            BindableProperty.Create(nameof(BorderColor), typeof(Color), typeof(SfComboBox), Color.Default);
+
+        public static readonly BindableProperty IsEditableModeProperty =
+            BindableProperty.Create(nameof(IsEditableMode), typeof(bool), typeof(SfComboBox), false);
+
+        public static readonly BindableProperty DisplayMemberPathProperty =
+            BindableProperty.Create(nameof(DisplayMemberPath), typeof(string), typeof(SfComboBox), null);
+
+        public static readonly BindableProperty ItemTemplateProperty =
+            BindableProperty.Create(nameof(ItemTemplate), typeof(DataTemplate), typeof(SfComboBox), null);
+
+        public static readonly BindableProperty TextProperty =
+            BindableProperty.Create(nameof(Text), typeof(string), typeof(SfComboBox), null,
+                propertyChanged: (b, o, n) => ((SfComboBox)b).ValueChanged?.Invoke(b, new ValueChangedEventArgs { Value = (string)n }));
+
+        public static readonly BindableProperty SelectedItemProperty =
+            BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(SfComboBox), null,
+                propertyChanged: (b, o, n) => ((SfComboBox)b).SelectionChanged?.Invoke(b, new SelectionChangedEventArgs { Value = n }));
+
+        public event EventHandler<SelectionChangedEventArgs> SelectionChanged;
+
+        public event EventHandler<ValueChangedEventArgs> ValueChanged;
+
+        public SfComboBox()
+        {
+            SyncfusionLicenseProvider.ValidateLicense();
+        }
+
+        public Thickness ItemPadding
+        {
+            get { return (Thickness)GetValue(ItemPaddingProperty); }
+            set { SetValue(ItemPaddingProperty, value); }
+        }
+
+        public double MaximumDropDownHeight
+        {
+            get { return (double)GetValue(MaximumDropDownHeightProperty); }
+            set { SetValue(MaximumDropDownHeightProperty, value); }
+        }
+
+        public bool ShowBorder
+        {
+            get { return (bool)GetValue(ShowBorderProperty); }
+            set { SetValue(ShowBorderProperty, value); }
+        }
+
+        public IEnumerable DataSource
+        {
+            get { return (IEnumerable)GetValue(DataSourceProperty); }
+            set { SetValue(DataSourceProperty, value); }
+        }
+
+        public Color BorderColor
+        {
+            get { return (Color)GetValue(BorderColorProperty); }
+            set { SetValue(BorderColorProperty, value); }
+        }
+
+        public bool IsEditableMode
+        {
+            get { return (bool)GetValue(IsEditableModeProperty); }
+            set { SetValue(IsEditableModeProperty, value); }
+        }
+
+        public string DisplayMemberPath
+        {
+            get { return (string)GetValue(DisplayMemberPathProperty); }
+            set { SetValue(DisplayMemberPathProperty, value); }
+        }
+
+        public DataTemplate ItemTemplate
+        {
+            get { return (DataTemplate)GetValue(ItemTemplateProperty); }
+            set { SetValue(ItemTemplateProperty, value); }
+        }
+
+        public string Text
+        {
+            get { return (string)GetValue(TextProperty); }
+            set { SetValue(TextProperty, value); }
+        }
+
+        public object SelectedItem
+        {
+            get { return GetValue(SelectedItemProperty); }
+            set { SetValue(SelectedItemProperty, value); }
+        }
+    }
+}
