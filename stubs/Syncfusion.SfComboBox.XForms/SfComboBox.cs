@@ -1,5 +1,5 @@
 // Stand-in for Syncfusion.SfComboBox.XForms: an editable combo box; typing sets Text and raises
-// ValueChanged, choosing sets SelectedItem and raises SelectionChanged.
+// ValueChanged, choosing (or typing an item's whole text) sets SelectedItem and raises SelectionChanged.
 using System;
 using System.Collections;
 using Syncfusion.Licensing;
@@ -45,7 +45,7 @@ namespace Syncfusion.XForms.ComboBox
 
         public static readonly BindableProperty TextProperty =
             BindableProperty.Create(nameof(Text), typeof(string), typeof(SfComboBox), null,
-                propertyChanged: (b, o, n) => ((SfComboBox)b).ValueChanged?.Invoke(b, new ValueChangedEventArgs { Value = (string)n }));
+                propertyChanged: (b, o, n) => ((SfComboBox)b).OnTextChanged((string)n));
 
         public static readonly BindableProperty SelectedItemProperty =
             BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(SfComboBox), null,
@@ -58,6 +58,21 @@ namespace Syncfusion.XForms.ComboBox
         public SfComboBox()
         {
             SyncfusionLicenseProvider.ValidateLicense();
+        }
+
+        // Typing raises ValueChanged; text that equals an item's display value chooses that item.
+        private void OnTextChanged(string text)
+        {
+            ValueChanged?.Invoke(this, new ValueChangedEventArgs { Value = text });
+            foreach (var item in DataSource ?? new object[0])
+            {
+                var shown = DisplayMemberPath == null ? item : item?.GetType().GetProperty(DisplayMemberPath)?.GetValue(item);
+                if (text != null && text == shown?.ToString())
+                {
+                    SelectedItem = item;
+                    return;
+                }
+            }
         }
 
         public Thickness ItemPadding
