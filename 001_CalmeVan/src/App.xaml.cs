@@ -53,11 +53,14 @@ namespace CalmeVan
                 {
                     OneSignal.Current.SetLogLevel(LOG_LEVEL.VERBOSE, LOG_LEVEL.NONE);
                     // Auto prompt is off, so iOS shows no permission prompt at init.
-                    OneSignal.Current.StartInit("YOUR_ONESIGNAL_APP_ID").Settings(new Dictionary<string, bool>()
+                    OneSignal.Current.StartInit(Secrets.AppSecrets.OneSignalLicence).Settings(new Dictionary<string, bool>()
                     {
                         { IOSSettings.kOSSettingsKeyAutoPrompt , false },
                         { IOSSettings.kOSSettingsKeyInAppLaunchURL , false }
-                    }).InFocusDisplaying(OSInFocusDisplayOption.Notification).EndInit();
+                    }).InFocusDisplaying(OSInFocusDisplayOption.Notification)
+                    // A received push is handed on as "MyMessage", which shows the local notification.
+                    .HandleNotificationReceived(notification => MessagingCenter.Send<object, object>(this, "MyMessage", notification))
+                    .EndInit();
                     OneSignal.Current.RegisterForPushNotifications();
                 }
                 else
