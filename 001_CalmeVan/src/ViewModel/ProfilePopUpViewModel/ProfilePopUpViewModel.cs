@@ -360,7 +360,7 @@ namespace CalmeVan.ViewModel.ProfilePopUpViewModel
                 if (CrossConnectivity.Current.IsConnected)
                 {
                     UserDialogs.Instance.ShowLoading("Loading Please Wait...");
-                    await ApiServices.ServiceClientInstance.UserPostResendCodeOperation(EntryEmail.ToLower());
+                    await ApiServices.ServiceClientInstance.UserPostResendCodeOperation(Preferences.Get("Myemail", ""));
                     UserDialogs.Instance.HideLoading();
                     UserSignInCount = 0;
                 }
