@@ -1,5 +1,6 @@
 // Stand-in for Syncfusion.SfComboBox.XForms: an editable combo box; typing sets Text and raises
-// ValueChanged, choosing (or typing an item's whole text) sets SelectedItem and raises SelectionChanged.
+// ValueChanged and opens the drop-down of the items, where a tap chooses one; choosing (or typing an item's
+// whole text) sets SelectedItem, raises SelectionChanged and closes the drop-down.
 using System;
 using System.Collections;
 using Syncfusion.Licensing;
@@ -17,7 +18,7 @@ namespace Syncfusion.XForms.ComboBox
         public string Value { get; set; }
     }
 
-    public class SfComboBox : View
+    public class SfComboBox : ContentView
     {
         public static readonly BindableProperty ItemPaddingProperty =
             BindableProperty.Create(nameof(ItemPadding), typeof(Thickness), typeof(SfComboBox), default(Thickness));
@@ -29,7 +30,8 @@ namespace Syncfusion.XForms.ComboBox
             BindableProperty.Create(nameof(ShowBorder), typeof(bool), typeof(SfComboBox), true);
 
         public static readonly BindableProperty DataSourceProperty =
-            BindableProperty.Create(nameof(DataSource), typeof(IEnumerable), typeof(SfComboBox), null);
+            BindableProperty.Create(nameof(DataSource), typeof(IEnumerable), typeof(SfComboBox), null,
+                propertyChanged: (b, o, n) => ((SfComboBox)b).FillDropDown());
 
         public static readonly BindableProperty BorderColorProperty =
             BindableProperty.Create(nameof(BorderColor), typeof(Color), typeof(SfComboBox), Color.Default);
@@ -49,7 +51,13 @@ namespace Syncfusion.XForms.ComboBox
 
         public static readonly BindableProperty SelectedItemProperty =
             BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(SfComboBox), null,
-                propertyChanged: (b, o, n) => ((SfComboBox)b).SelectionChanged?.Invoke(b, new SelectionChangedEventArgs { Value = n }));
+                propertyChanged: (b, o, n) =>
+                {
+                    ((SfComboBox)b).dropDown.IsVisible = false;
+                    ((SfComboBox)b).SelectionChanged?.Invoke(b, new SelectionChangedEventArgs { Value = n });
+                });
+
+        private readonly StackLayout dropDown = new StackLayout { IsVisible = false };
 
         public event EventHandler<SelectionChangedEventArgs> SelectionChanged;
 
@@ -58,15 +66,33 @@ namespace Syncfusion.XForms.ComboBox
         public SfComboBox()
         {
             SyncfusionLicenseProvider.ValidateLicense();
+            Content = dropDown;
         }
+
+        // The open drop-down shows each item through ItemTemplate; a tap on one chooses it.
+        private void FillDropDown()
+        {
+            dropDown.Children.Clear();
+            foreach (var item in dropDown.IsVisible ? DataSource ?? new object[0] : new object[0])
+            {
+                var view = ItemTemplate?.CreateContent() as View ?? new Label { Text = Shown(item)?.ToString() };
+                view.BindingContext = item;
+                view.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => SelectedItem = item) });
+                dropDown.Children.Add(view);
+            }
+        }
+
+        private object Shown(object item) => DisplayMemberPath == null ? item : item?.GetType().GetProperty(DisplayMemberPath)?.GetValue(item);
 
         // Typing raises ValueChanged; text that equals an item's display value chooses that item.
         private void OnTextChanged(string text)
         {
+            dropDown.IsVisible = true;
+            FillDropDown();
             ValueChanged?.Invoke(this, new ValueChangedEventArgs { Value = text });
             foreach (var item in DataSource ?? new object[0])
             {
-                var shown = DisplayMemberPath == null ? item : item?.GetType().GetProperty(DisplayMemberPath)?.GetValue(item);
+                var shown = Shown(item);
                 if (text != null && text == shown?.ToString())
                 {
                     SelectedItem = item;

@@ -1,12 +1,12 @@
 // Stand-in for Xamarin.Forms.GoogleMaps (Map): a map view that keeps its pins and the region shown;
-// the screen raises the pin click and drag events that a finger would.
+// the screen shows each pin as a marker whose tap raises the pin click, and raises the drag events that a finger would.
 using System;
 using System.Collections.ObjectModel;
 using Xamarin.Forms;
 
 namespace Xamarin.Forms.GoogleMaps
 {
-    public class Map : View
+    public class Map : ContentView
     {
         public static readonly BindableProperty HasZoomEnabledProperty =
             BindableProperty.Create(nameof(HasZoomEnabled), typeof(bool), typeof(Map), true);
@@ -21,6 +21,22 @@ namespace Xamarin.Forms.GoogleMaps
         public event EventHandler<PinDragEventArgs> PinDragEnd;
 
         public ObservableCollection<Pin> Pins { get; } = new ObservableCollection<Pin>();
+
+        public Map()
+        {
+            var markers = new StackLayout();
+            Content = markers;
+            Pins.CollectionChanged += (s, e) =>
+            {
+                markers.Children.Clear();
+                foreach (var pin in Pins)
+                {
+                    var marker = new Button { Text = pin.Label };
+                    marker.Clicked += (b, a) => SendPinClicked(pin);
+                    markers.Children.Add(marker);
+                }
+            };
+        }
 
         public bool HasZoomEnabled
         {
