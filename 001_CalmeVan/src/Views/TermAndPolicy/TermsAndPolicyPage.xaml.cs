@@ -1,4 +1,3 @@
-using CalmeVan.Views.Profile;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -15,7 +14,7 @@ namespace CalmeVan.Views.TermAndPolicy
 
         private async void ImageButton_Clicked(object sender, EventArgs e)
         {
-            await Application.Current.MainPage.Navigation.PushAsync(new UserProfilePage());
+            await Application.Current.MainPage.Navigation.PopAsync();
         }
     }
 }
