@@ -128,6 +128,11 @@ public static class Screen
         {
             return label.FormattedText.ToString();
         }
+        // An icon shows (and is tapped by) its glyph.
+        if (((element as Image)?.Source ?? (element as ImageButton)?.Source) is FontImageSource icon)
+        {
+            return icon.Glyph;
+        }
         return element is VisualElement ? (element.GetType().GetProperty("Text") ?? element.GetType().GetProperty("PIN"))?.GetValue(element) as string : null;
     }
 
