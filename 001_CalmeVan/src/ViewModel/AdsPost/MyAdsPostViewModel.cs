@@ -387,8 +387,8 @@ namespace CalmeVan.ViewModel.AdsPost
             }
         }
         /// <summary>
-        /// This is the placeholder label shown before a type is chosen. The new-post check accepts
-        /// it because it is not empty.
+        /// This is the placeholder label shown before a type is chosen. The new-post check rejects
+        /// it like an empty type.
         /// </summary>
         private string myRoomSelected = "Select Property Type";
         public string MyRoomSelected
@@ -1465,7 +1465,7 @@ namespace CalmeVan.ViewModel.AdsPost
                 {
                     string UserEmail = Preferences.Get("Myemail", " ");
 
-                    if (string.IsNullOrEmpty(MyRoomSelected))
+                    if (string.IsNullOrEmpty(MyRoomSelected) || MyRoomSelected == "Select Property Type")
                 {
                     await Application.Current.MainPage.DisplayAlert("Alert", "Room type is required", "Ok");
                     return;

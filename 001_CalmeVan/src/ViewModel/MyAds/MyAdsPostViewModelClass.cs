@@ -191,7 +191,7 @@ namespace CalmeVan.ViewModel.MyAds
                 AppConstants.UserAdsVisiblility = "UserAds";
                 Datum data = (obj as Datum);
                 MyAdsPostCount++;
-                await Shell.Current.GoToAsync($"//Profile/UserProfile/UserAdsPost?Contents={data.id}");
+                await Shell.Current.GoToAsync($"//Profile/Myads/UserAdsPost?Contents={data.id}");
                 MyAdsPostCount = 0;
             }
 

@@ -28,6 +28,7 @@ namespace CalmeVan.Views.AdsPost
         public AdsPostPage()
         {
             InitializeComponent();
+            BindableLayout.SetItemTemplate(Mycarouselviewdata, CreateAdsImageTemplate());
             BindingContext = myAdsPostViewModel = new MyAdsPostViewModel();
             DistrictPlaceholder.Text = "District";
         }
