@@ -30,6 +30,7 @@ namespace CalmeVan.Tests
     public sealed class AppFixture : IDisposable
     {
         private static readonly StringBuilder output = new StringBuilder();
+        private static int requests;
         public WebApplication Server { get; }
         public Store Store => Server.Services.GetRequiredService<Store>();
 
@@ -37,6 +38,18 @@ namespace CalmeVan.Tests
         {
             Console.SetOut(new OutputWriter(Console.Out));
             Server = CalmeVanApiServer.Build(new[] { "--urls", "http://127.0.0.1:0" });
+            Server.Use(async (context, next) =>
+            {
+                Interlocked.Increment(ref requests);
+                try
+                {
+                    await next();
+                }
+                finally
+                {
+                    Interlocked.Decrement(ref requests);
+                }
+            });
             Server.StartAsync().GetAwaiter().GetResult();
             var url = Server.Urls.First() + "/";
             Environment.SetEnvironmentVariable("CALMEVAN_API_URL", url);
@@ -66,7 +79,16 @@ namespace CalmeVan.Tests
 
         public static T Get<T>(Func<T> func) => HeadlessPlatform.MainLoop.Invoke(func);
 
-        public static void Settle() => HeadlessPlatform.MainLoop.WaitIdle(200, 15000);
+        /// <summary>Waits until the main loop is idle and no request to the server is in flight.</summary>
+        public static void Settle()
+        {
+            var deadline = DateTime.UtcNow.AddSeconds(15);
+            do
+            {
+                HeadlessPlatform.MainLoop.WaitIdle(200, 15000);
+            }
+            while (Volatile.Read(ref requests) > 0 && DateTime.UtcNow < deadline);
+        }
 
         /// <summary>Does what a person does on the Launcher: show, tap, type, tab or back.</summary>
         public static void Do(string command, string rest = "")
