@@ -289,25 +289,6 @@ namespace Xamarin.Forms.Platform.Android
                 return done.Task.GetAwaiter().GetResult();
             }
 
-            // Starts func on the loop; the task ends when func's task does.
-            public static Task InvokeAsync(Func<Task> func)
-            {
-                var done = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
-                Post(async () =>
-                {
-                    try
-                    {
-                        await func();
-                        done.SetResult(true);
-                    }
-                    catch (Exception e)
-                    {
-                        done.SetException(e);
-                    }
-                });
-                return done.Task;
-            }
-
             // Waits (off the loop) until nothing is queued or running, and has stayed so for
             // quietMs; false if timeoutMs passes first.
             public static bool WaitIdle(int quietMs = 0, int timeoutMs = 10000)

@@ -106,13 +106,14 @@ namespace Xamarin.Forms.Platform.Android
         }
     }
 
-    public class EntryRenderer : ViewRenderer<Entry, EditText>
+    // What the Entry and Editor renderers share: an EditText made on first attach, its hint the placeholder.
+    public class InputViewRenderer<TView> : ViewRenderer<TView, EditText> where TView : InputView
     {
-        public EntryRenderer(Context context) : base(context)
+        public InputViewRenderer(Context context) : base(context)
         {
         }
 
-        protected override void OnElementChanged(ElementChangedEventArgs<Entry> e)
+        protected override void OnElementChanged(ElementChangedEventArgs<TView> e)
         {
             if (Control == null)
             {
@@ -123,20 +124,17 @@ namespace Xamarin.Forms.Platform.Android
         }
     }
 
-    public class EditorRenderer : ViewRenderer<Editor, EditText>
+    public class EntryRenderer : InputViewRenderer<Entry>
+    {
+        public EntryRenderer(Context context) : base(context)
+        {
+        }
+    }
+
+    public class EditorRenderer : InputViewRenderer<Editor>
     {
         public EditorRenderer(Context context) : base(context)
         {
-        }
-
-        protected override void OnElementChanged(ElementChangedEventArgs<Editor> e)
-        {
-            if (Control == null)
-            {
-                SetNativeControl(new EditText(Context));
-            }
-            Control.Hint = e.NewElement?.Placeholder;
-            base.OnElementChanged(e);
         }
     }
 }
