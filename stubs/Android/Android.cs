@@ -172,8 +172,8 @@ namespace Android.Locations
     {
         public const string GpsProvider = "gps";
 
-        // The device's location switch; a test may turn it off.
-        public static bool GpsEnabled { get; set; } = true;
+        // The device's location switch: off when CALMEVAN_LOCATION is "off"; a test may turn it off.
+        public static bool GpsEnabled { get; set; } = System.Environment.GetEnvironmentVariable("CALMEVAN_LOCATION") != "off";
 
         public bool IsProviderEnabled(string provider)
         {

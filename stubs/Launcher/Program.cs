@@ -1,15 +1,19 @@
 // Plays the phone for CalmeVan: starts MainActivity on the platform's main loop, prints what the
 // screen shows and takes a person's commands from standard input, one a line:
-// show | tap <text or x:Name> | type <x:Name or placeholder> <text> | tab <title> | back | push [text] | quit
+// show | tap <text or x:Name> | type <x:Name or placeholder> <text> | swipe <x:Name> | drag <pin label> <lat>,<lon>
+// | tab <title> | back | push [text] | quit
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using CalmeVan.Droid;
 using Com.OneSignal;
 using Com.OneSignal.Abstractions;
 using Rg.Plugins.Popup.Services;
+using Syncfusion.XForms.Cards;
 using Xamarin.Forms;
+using Xamarin.Forms.GoogleMaps;
 using Xamarin.Forms.Platform.Android;
 
 HeadlessPlatform.MainLoop.Start();
@@ -56,6 +60,17 @@ public static class Screen
             case "type":
                 Type(rest);
                 break;
+            case "swipe":
+                if (Find(rest, false) is SfCardLayout cards)
+                {
+                    cards.Swipe();
+                    return;
+                }
+                Console.WriteLine("no card layout: " + rest);
+                break;
+            case "drag":
+                Drag(rest);
+                break;
             case "tab":
                 var shell = (Shell)Application.Current.MainPage;
                 var tab = shell.CurrentItem.Items.FirstOrDefault(t => t.Title == rest);
@@ -75,7 +90,7 @@ public static class Screen
             case "":
                 break;
             default:
-                Console.WriteLine("commands: show, tap <text or name>, type <name or placeholder> <text>, tab <title>, back, push [text], quit");
+                Console.WriteLine("commands: show, tap <text or name>, type <name or placeholder> <text>, swipe <name>, drag <pin label> <lat>,<lon>, tab <title>, back, push [text], quit");
                 break;
         }
     }
@@ -128,10 +143,30 @@ public static class Screen
         {
             return label.FormattedText.ToString();
         }
-        // An icon (Image or ImageButton with a font glyph) shows its glyph.
-        if (((element as Image)?.Source ?? (element as ImageButton)?.Source) is FontImageSource icon)
+        // An icon (Image or ImageButton with a font glyph) shows its glyph; a picture shows its source.
+        switch ((element as Image)?.Source ?? (element as ImageButton)?.Source)
         {
-            return icon.Glyph;
+            case FontImageSource icon:
+                return icon.Glyph;
+            case UriImageSource uri:
+                return uri.Uri?.ToString();
+            case FileImageSource file:
+                return file.File;
+            case StreamImageSource _:
+                return "picture";
+        }
+        if (element is Picker picker)
+        {
+            return picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : null;
+        }
+        if (element is WebView web)
+        {
+            return (web.Source as UrlWebViewSource)?.Url;
+        }
+        if (element is Map map)
+        {
+            var center = map.VisibleRegion?.Center;
+            return center == null ? null : string.Format(CultureInfo.InvariantCulture, "{0:F4},{1:F4}", center.Value.Latitude, center.Value.Longitude);
         }
         return element is VisualElement ? (element.GetType().GetProperty("Text") ?? element.GetType().GetProperty("PIN"))?.GetValue(element) as string : null;
     }
@@ -168,7 +203,7 @@ public static class Screen
         {
             foreach (var (element, name) in Elements(page))
             {
-                if (name == key || (typing ? Placeholder(element) == key : Text(element) == key))
+                if (name == key || (typing ? Placeholder(element) == key || (element as Picker)?.Title == key : Text(element) == key))
                 {
                     return element;
                 }
@@ -209,6 +244,18 @@ public static class Screen
         for (var count = words.Length; count > 0; count--)
         {
             var found = Find(string.Join(" ", words.Take(count)), true);
+            if (found is Picker picker)
+            {
+                // A picker's item is chosen by the text it shows.
+                var index = picker.Items.IndexOf(string.Join(" ", words.Skip(count)));
+                if (index < 0)
+                {
+                    Console.WriteLine("no item: " + rest);
+                    return;
+                }
+                picker.SelectedIndex = index;
+                return;
+            }
             var property = found?.GetType().GetProperty("Text") ?? found?.GetType().GetProperty("PIN");
             if (property != null && property.CanWrite)
             {
@@ -217,6 +264,24 @@ public static class Screen
             }
         }
         Console.WriteLine("no field: " + rest);
+    }
+
+    // "drag <pin label> <lat>,<lon>": a finger moves that pin of the map on screen there.
+    private static void Drag(string rest)
+    {
+        var split = rest.LastIndexOf(' ');
+        var label = split < 0 ? rest : rest.Substring(0, split);
+        var coordinates = rest.Substring(split + 1).Split(',');
+        var map = Pages().SelectMany(Elements).Select(e => e.Element).OfType<Map>().LastOrDefault();
+        var pin = map?.Pins.FirstOrDefault(p => p.Label == label);
+        if (pin == null || coordinates.Length != 2)
+        {
+            Console.WriteLine("no pin: " + rest);
+            return;
+        }
+        map.SendPinDragStart(pin);
+        pin.Position = new Position(double.Parse(coordinates[0], CultureInfo.InvariantCulture), double.Parse(coordinates[1], CultureInfo.InvariantCulture));
+        map.SendPinDragEnd(pin);
     }
 
     private static void Back()
