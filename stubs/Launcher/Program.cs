@@ -157,7 +157,7 @@ public static class Screen
         }
         if (element is Picker picker)
         {
-            return picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : null;
+            return picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : null;
         }
         if (element is WebView web)
         {
