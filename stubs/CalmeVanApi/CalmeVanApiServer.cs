@@ -372,7 +372,7 @@ namespace CalmeVanApi
                 o.Password = q.Query["newpassword"];
                 return Ok();
             }));
-            app.MapGet("AppVersion/GetAppVersion", () => L(() => Ok(s.AppVersion)));
+            app.MapGet("AppVersion/GetAppVersion", () => L(() => s.AppVersion == null ? Fail("No app version is published") : Ok(s.AppVersion)));
             app.MapGet("RoomType/GetRoomTypes", () => L(() => Ok(s.RoomTypes)));
             app.MapGet("Districts/GetAllDistrict", () => L(() => Ok(s.Districts)));
             app.MapGet("images/{id}", (string id) => L(() => s.Images.TryGetValue(id, out var b)

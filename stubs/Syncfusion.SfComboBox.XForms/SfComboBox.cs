@@ -1,6 +1,6 @@
 // Stand-in for Syncfusion.SfComboBox.XForms: an editable combo box; typing sets Text and raises
 // ValueChanged and opens the drop-down of the items, where a tap chooses one; choosing (or typing an item's
-// whole text) sets SelectedItem, raises SelectionChanged and closes the drop-down.
+// whole text) sets SelectedItem, raises SelectionChanged and closes the drop-down; clearing the text clears SelectedItem.
 using System;
 using System.Collections;
 using Syncfusion.Licensing;
@@ -90,6 +90,10 @@ namespace Syncfusion.XForms.ComboBox
             dropDown.IsVisible = true;
             FillDropDown();
             ValueChanged?.Invoke(this, new ValueChangedEventArgs { Value = text });
+            if (string.IsNullOrEmpty(text))
+            {
+                SelectedItem = null;
+            }
             foreach (var item in DataSource ?? new object[0])
             {
                 var shown = Shown(item);

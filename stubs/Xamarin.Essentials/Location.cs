@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Essentials location APIs: the device's position (CALMEVAN_LOCATION), location permission,
+// Stand-in for Xamarin.Essentials location APIs: the device's position (CALMEVAN_LOCATION; "none" gives no fix), location permission,
 // and forward geocoding through the Google Maps web API at CALMEVAN_MAPS_URL.
 using System;
 using System.Collections.Generic;
@@ -44,6 +44,10 @@ namespace Xamarin.Essentials
         public static Task<Location> GetLocationAsync(GeolocationRequest request)
         {
             var parts = (Environment.GetEnvironmentVariable("CALMEVAN_LOCATION") ?? "27.7172,85.3240").Split(',');
+            if (parts[0] == "none")
+            {
+                return Task.FromResult<Location>(null);
+            }
             return Task.FromResult(new Location(
                 double.Parse(parts[0], CultureInfo.InvariantCulture),
                 double.Parse(parts[1], CultureInfo.InvariantCulture)));

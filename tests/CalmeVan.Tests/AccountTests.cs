@@ -71,7 +71,7 @@ namespace CalmeVan.Tests
         public void SignUpCreatesTheAccountSavesTheUserAndClosesThePopups()
         {
             Open();
-            var email = NewEmail();
+            var email = NewEmail().Replace(".com", ".info");
             var mark = Mark;
             Do("type", "SignUpEmail " + email.ToUpper());
             Do("type", "SignUpPassword secret1");
@@ -93,6 +93,10 @@ namespace CalmeVan.Tests
             Do("type", "SignUpEmail sita@example");
             Do("type", "SignUpPassword secret1");
             Assert.Contains("Label: Enter Valid Email Address", Show());
+            Assert.False(Model.Mysignupbutton);
+            // The new-password step's confirm field keeps to its own flag.
+            Run(() => Model.EntryNewConfirmPass = "secret1");
+            Do("type", "SignUpPassword secret2");
             Assert.False(Model.Mysignupbutton);
             var mark = Mark;
             Do("type", "SignUpEmail sita@example.com");
@@ -140,17 +144,17 @@ namespace CalmeVan.Tests
             Printed(mark, "alert: Error: Please Enter valid OTP");
             Do("type", "OTPPin " + second);
             Until(() => Model.ConfirmPasswordVisible, "the new-password step");
-            Do("type", "NewPassword new12345");
+            Do("type", "NewPassword new+12&45");
             Do("type", "ConfirmPassword new54321");
             Do("tap", "Set Password");
             Assert.Contains("Label: Please Enter the Same Password", Show());
             mark = Mark;
-            Do("type", "ConfirmPassword new12345");
+            Do("type", "ConfirmPassword new+12&45");
             Do("tap", "Set Password");
             Printed(mark, "alert: Alert: Password changed successfully");
             Until(() => Model.MyGrid, "the sign-in panel");
             SignIn(email, "old12345", "alert: Error: Incorrect email or password");
-            SignIn(email, "new12345", "loading hidden");
+            SignIn(email, "new+12&45", "loading hidden");
             Until(() => PopupNavigation.Instance.PopupStack.Count == 0, "the popups to close");
         }
 

@@ -97,6 +97,10 @@ namespace CalmeVan.Tests
             Settle();
         }
 
+        /// <summary>The first element of this type at or under element.</summary>
+        public static T Find<T>(Element element) where T : Element =>
+            element as T ?? element.LogicalChildren.Select(Find<T>).FirstOrDefault(e => e != null);
+
         public static int Mark => Output.Length;
 
         public static string Output

@@ -91,7 +91,13 @@ namespace CalmeVan.Tests
         {
             StartAndLoad();
             var page1 = Get(() => Ids);
+            // Offline, the fifth swipe loads nothing and keeps page 2 for the next time.
+            var mark = Mark;
+            Run(() => CrossConnectivity.Current.IsConnected = false);
             Run(() => Enumerable.Range(0, 5).ToList().ForEach(_ => Field<SfCardLayout>("mydatas").Swipe()));
+            Printed(mark, "alert: Alert: Please connect your device to internet");
+            Run(() => CrossConnectivity.Current.IsConnected = true);
+            Run(() => Vm.CardIndex = 5);
             var page2 = Newest(r => true, 10);
             Until(() => Vm.Mylistitem.Count == 10 + page2.Length, "page 2");
             Assert.Equal(page2.Reverse().Concat(page1), Get(() => Ids));
@@ -198,6 +204,30 @@ namespace CalmeVan.Tests
             Environment.SetEnvironmentVariable("CALMEVAN_APP_VERSION", null);
             StartAndLoad();
             Until(() => Home.Descendants().OfType<FBView>().Single().IsVisible, "the banner", 20000);
+        }
+
+        [Fact]
+        public void FailedVersionCheckShowsTheServersError()
+        {
+            CalmeVanApi.AppVersionInfo version;
+            lock (app.Store)
+            {
+                version = app.Store.AppVersion;
+                app.Store.AppVersion = null;
+            }
+            try
+            {
+                var mark = Mark;
+                StartAndLoad();
+                Printed(mark, "alert: Alert: No app version is published", 20000);
+            }
+            finally
+            {
+                lock (app.Store)
+                {
+                    app.Store.AppVersion = version;
+                }
+            }
         }
 
         [Fact]

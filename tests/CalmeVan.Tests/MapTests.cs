@@ -94,6 +94,29 @@ namespace CalmeVan.Tests
             var count = Get(() => TheMap.Pins.Count);
             Do("tap", "\U000F04FE");
             Until(() => CentreLat == 27.7172 && TheMap.Pins.Count == count && !Page.FindByName<View>("busyindicator").IsVisible, "the pins rebuilt");
+
+            // Past the last room, then the list reloads with fewer rooms: the next tap starts over.
+            rooms.Skip(1).ToList().ForEach(_ => Do("tap", "\U000F0641"));
+            CalmeVanApi.Room gone;
+            lock (app.Store)
+            {
+                gone = app.Store.Rooms[0];
+                app.Store.Rooms.RemoveAt(0);
+            }
+            try
+            {
+                Do("tap", "\U000F04FE");
+                Until(() => TheMap.Pins.Count == count - 1 && !Page.FindByName<View>("busyindicator").IsVisible, "the pins rebuilt");
+                Do("tap", "\U000F0641");
+                Assert.Equal(Get(() => Model.Mylistitem[0].latitude), Get(() => CentreLat));
+            }
+            finally
+            {
+                lock (app.Store)
+                {
+                    app.Store.Rooms.Insert(0, gone);
+                }
+            }
         }
 
         [Fact]
@@ -111,23 +134,40 @@ namespace CalmeVan.Tests
             Assert.Single(Get(() => PopupNavigation.Instance.PopupStack));
         }
 
+        // With no location the map still pins the rooms, and no pin stands for the user.
+        private static void RoomsOnly(int mark, string alert)
+        {
+            Do("tab", "Map");
+            Printed(mark, alert);
+            Until(() => TheMap.Pins.Count > 0 && !Page.FindByName<View>("busyindicator").IsVisible, "the room pins");
+            Assert.DoesNotContain(Get(() => TheMap.Pins.ToList()), p => p.Label == "Your Location");
+        }
+
         [Fact]
-        public void GpsOffAlertsOpensSettingsAndPinsNothing()
+        public void GpsOffOrNoFixAlertsAndPinsOnlyTheRooms()
         {
             Android.Locations.LocationManager.GpsEnabled = false;
             try
             {
                 app.Start();
                 var mark = Mark;
-                Do("tab", "Map");
-                Printed(mark, "alert: Alert: Oh No!");
+                RoomsOnly(mark, "alert: Alert: Oh No!");
                 Printed(mark, "activity: android.settings.LOCATION_SOURCE_SETTINGS");
-                Settle();
-                Assert.Empty(Get(() => TheMap.Pins));
             }
             finally
             {
                 Android.Locations.LocationManager.GpsEnabled = true;
+            }
+            var location = Environment.GetEnvironmentVariable("CALMEVAN_LOCATION");
+            Environment.SetEnvironmentVariable("CALMEVAN_LOCATION", "none");
+            try
+            {
+                app.Start();
+                RoomsOnly(Mark, "alert: Alert: ");
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("CALMEVAN_LOCATION", location);
             }
         }
     }

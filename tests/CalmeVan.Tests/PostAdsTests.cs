@@ -113,6 +113,14 @@ namespace CalmeVan.Tests
             Do("tap", "Add Photos");
             Do("tap", "Choose From Gallary");
             Until(() => form.MyImagePathData.Count == 1, "the gallery photo");
+            // The carousel's picture reads whole each time its view loads it.
+            var picture = Get(() => (StreamImageSource)Find<FFImageLoading.Forms.CachedImage>(Dashboard.CurrentPage).Source);
+            for (var load = 0; load < 2; load++)
+            {
+                var read = new MemoryStream();
+                picture.Stream(System.Threading.CancellationToken.None).Result.CopyTo(read);
+                Assert.Equal(Photo, read.ToArray());
+            }
             var mark = Mark;
             new object[] { true, true, true, true, true, false }.ToList().ForEach(HeadlessPlatform.Answers.Enqueue);
             Do("tap", "Add More Photos");
@@ -142,6 +150,10 @@ namespace CalmeVan.Tests
             Until(() => ((ViewModel.Map.MapViewModel)page.BindingContext).Places.Count == 1, "the places found");
             Do("type", "comboBox Thamel, Kathmandu, Nepal");
             Until(() => address.Text == "Thamel, Kathmandu, Nepal", "the searched address");
+            var mark = Mark;
+            Do("type", "comboBox");
+            Assert.DoesNotContain("alert:", Output.Substring(mark));
+            Assert.Equal("Your Location", Get(() => map.Pins.Single().Label));
             Do("tap", "Save Address");
             Until(() => Dashboard.CurrentPage is AdsPostPage, "the form again");
             Assert.Equal(("Thamel, Kathmandu, Nepal", "27.7154", "85.3123"), Get(() => (form.MyMapSaveData, form.MyLatitude, form.MyLongitude)));

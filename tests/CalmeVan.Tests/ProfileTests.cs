@@ -37,9 +37,6 @@ namespace CalmeVan.Tests
         private static System.Collections.ObjectModel.ObservableCollection<Model.MyAdsPost.Datum> Ads =>
             (Dashboard.CurrentPage.BindingContext as MyAdsPostViewModelClass)?.Myadspostdata;
 
-        private static T Find<T>(Element element) where T : Element =>
-            element as T ?? element.LogicalChildren.Select(Find<T>).FirstOrDefault(e => e != null);
-
         // A new owner of our own (the server is shared), with a picture or not, and old rooms (the last type newest).
         private Owner NewOwner(string name, bool picture, params string[] roomTypes)
         {
@@ -62,7 +59,7 @@ namespace CalmeVan.Tests
             string name;
             lock (app.Store)
             {
-                name = owner.ProfileImgId == null ? "" : owner.Name;
+                name = owner.Name;
             }
             app.Start(signedIn: owner.Email);
             Do("tab", "Profile");
@@ -90,13 +87,13 @@ namespace CalmeVan.Tests
         }
 
         [Fact]
-        public void ProfileWithNoPictureShowsThePlaceholderAndAnEmptyName()
+        public void ProfileWithNoPictureShowsThePlaceholderAndTheName()
         {
-            var owner = NewOwner("Hidden Name", false);
+            var owner = NewOwner("Shown Name", false);
             OpenProfile(owner);
             var screen = Show();
             Assert.Contains("Label: \U000F0004", screen);
-            Assert.Contains("Entry:  [Enter Name]", screen);
+            Assert.Contains("Entry: Shown Name [Enter Name]", screen);
             Assert.DoesNotContain("CachedImage Myimage", screen);
         }
 

@@ -15,9 +15,7 @@ namespace CalmeVan.Conveter
             if (value != null)
             {
                 byte[] data = (byte[])value;
-                var stream = new MemoryStream(data);
-
-                image = ImageSource.FromStream(() => stream);
+                image = ImageSource.FromStream(() => new MemoryStream(data));
             }
 
             return image;

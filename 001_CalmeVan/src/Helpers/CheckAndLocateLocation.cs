@@ -59,7 +59,7 @@ namespace CalmeVan.Helpers
             catch (Exception er)
             {
                 await Application.Current.MainPage.DisplayAlert("Alert", er.Message, "Ok");
-                return true;
+                return false;
             }     
         }
         

@@ -113,16 +113,18 @@ namespace CalmeVan.Services
                     email = email,
                     password = password
                 });
-                var httpclient = new HttpClient();
-                httpclient.BaseAddress = new System.Uri(Constants.AppConstants.ApiWebUrl);
-                var httpContent = new StringContent(json, Encoding.UTF8, "application/json");
-                var response = await httpclient.PostAsync("api/HouseOwnerProfilePage/Signin", httpContent);
-                response.EnsureSuccessStatusCode();
-                using (var stream = await response.Content.ReadAsStreamAsync())
-                using (var streamReader = new StreamReader(stream))
-                using (var jsonTextReader = new JsonTextReader(streamReader))
+                using (var httpclient = new HttpClient())
                 {
-                    return _Serializer.Deserialize<CalmeVan.Model.CommonResponse.CommonResponseModel>(jsonTextReader);
+                    httpclient.BaseAddress = new System.Uri(Constants.AppConstants.ApiWebUrl);
+                    var httpContent = new StringContent(json, Encoding.UTF8, "application/json");
+                    var response = await httpclient.PostAsync("api/HouseOwnerProfilePage/Signin", httpContent);
+                    response.EnsureSuccessStatusCode();
+                    using (var stream = await response.Content.ReadAsStreamAsync())
+                    using (var streamReader = new StreamReader(stream))
+                    using (var jsonTextReader = new JsonTextReader(streamReader))
+                    {
+                        return _Serializer.Deserialize<CalmeVan.Model.CommonResponse.CommonResponseModel>(jsonTextReader);
+                    }
                 }
             }
             catch (System.Exception e)
@@ -193,7 +195,7 @@ namespace CalmeVan.Services
 
             try
             {
-                var response = await client.GetAsync("api/HouseOwnerProfilePage/GetHouseOwnerProfileById?email=" + args);
+                var response = await client.GetAsync("api/HouseOwnerProfilePage/GetHouseOwnerProfileById?email=" + System.Uri.EscapeDataString(args));
                 response.EnsureSuccessStatusCode();
                 using (var stream = await response.Content.ReadAsStreamAsync())
                 using (var streamReader = new StreamReader(stream))
@@ -223,7 +225,7 @@ namespace CalmeVan.Services
                     using (var content = new MultipartFormDataContent())
                     {
                         content.Add(imageContentdata, "formfiles", ".jpg");
-                        var response = await client.PostAsync("api/HouseOwnerProfilePage/UploadHouseOwnerProfileImg?email=" + email, content);
+                        var response = await client.PostAsync("api/HouseOwnerProfilePage/UploadHouseOwnerProfileImg?email=" + System.Uri.EscapeDataString(email), content);
                         response.EnsureSuccessStatusCode();
                         using (var stream = await response.Content.ReadAsStreamAsync())
                         using (var streamReader = new StreamReader(stream))
@@ -376,7 +378,7 @@ namespace CalmeVan.Services
 
             try
             {
-                var response = await client.PostAsync("api/HouseOwnerProfilePage/ForgotPassword?email=" + email, null);
+                var response = await client.PostAsync("api/HouseOwnerProfilePage/ForgotPassword?email=" + System.Uri.EscapeDataString(email), null);
                 response.EnsureSuccessStatusCode();
                 using (var stream = await response.Content.ReadAsStreamAsync())
                 using (var streamReader = new StreamReader(stream))
@@ -396,7 +398,7 @@ namespace CalmeVan.Services
         {
             try
             {
-                var response = await client.PostAsync("api/HouseOwnerProfilePage/ResetPassword?email=" + email + "&newpassword=" + password, null);
+                var response = await client.PostAsync("api/HouseOwnerProfilePage/ResetPassword?email=" + System.Uri.EscapeDataString(email) + "&newpassword=" + System.Uri.EscapeDataString(password), null);
                 response.EnsureSuccessStatusCode();
                 using (var stream = await response.Content.ReadAsStreamAsync())
                 using (var streamReader = new StreamReader(stream))
@@ -418,7 +420,7 @@ namespace CalmeVan.Services
             try
             {
 
-                var response = await client.GetAsync("HomePage/RoomsByEmailID?email=" + email);
+                var response = await client.GetAsync("HomePage/RoomsByEmailID?email=" + System.Uri.EscapeDataString(email));
                 response.EnsureSuccessStatusCode();
                 using (var stream = await response.Content.ReadAsStreamAsync())
                 using (var streamReader = new StreamReader(stream))
@@ -484,7 +486,7 @@ namespace CalmeVan.Services
         {
             try
             {
-                var response = await client.DeleteAsync("HomePage/DeleteHomePageImageInfoById?email=" + email + "&imageId=" + Id);
+                var response = await client.DeleteAsync("HomePage/DeleteHomePageImageInfoById?email=" + System.Uri.EscapeDataString(email) + "&imageId=" + Id);
                 response.EnsureSuccessStatusCode();
                 using (var stream = await response.Content.ReadAsStreamAsync())
                 using (var streamReader = new StreamReader(stream))
@@ -543,7 +545,7 @@ namespace CalmeVan.Services
         {
             try
             {
-                var response = await client.PostAsync("api/HouseOwnerProfilePage/ResendOTP?email=" + email, null);
+                var response = await client.PostAsync("api/HouseOwnerProfilePage/ResendOTP?email=" + System.Uri.EscapeDataString(email), null);
                 response.EnsureSuccessStatusCode();
                 using (var stream = await response.Content.ReadAsStreamAsync())
                 using (var streamReader = new StreamReader(stream))

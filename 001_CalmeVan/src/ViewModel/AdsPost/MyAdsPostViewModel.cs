@@ -827,6 +827,10 @@ namespace CalmeVan.ViewModel.AdsPost
                 MyAreaList = new ObservableCollection<MyAreaModelClass>();
                 DistrictResponseModel districtResponseModel = await ServiceClientInstance.GetDistrictList();
 
+                if (districtResponseModel is null)
+                {
+                    return;
+                }
                 if (districtResponseModel.IsSuccess)
                 {
                     foreach (var item in districtResponseModel.Data)
@@ -878,6 +882,10 @@ namespace CalmeVan.ViewModel.AdsPost
                 // The flag is reset right after the fetch, before the fields are filled. Image
                 // downloads that are still in progress below no longer block other actions.
                 AdsPostCount = 0;
+                if (content is null)
+                {
+                    return;
+                }
                 if (content.succeeded)
                 {
                     TheDate = content.data.expireAt;
@@ -919,7 +927,7 @@ namespace CalmeVan.ViewModel.AdsPost
                         using (HttpClient client = new HttpClient())
 
                         using (HttpResponseMessage response = await client.GetAsync(productimage.imageURl))
-                            imagePathContain.PhotoPath = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+                            imagePathContain.PhotoPath = await response.Content.ReadAsByteArrayAsync();
                         MyImagePathData.Add(imagePathContain);
                     }
                     
@@ -951,7 +959,7 @@ namespace CalmeVan.ViewModel.AdsPost
                     
                     string UserEmail = Preferences.Get("Myemail", " ");
 
-                    if (string.IsNullOrEmpty(MyRoomSelected) || MyRoomSelected == "Select address")
+                    if (string.IsNullOrEmpty(MyRoomSelected) || MyRoomSelected == "Select Property Type")
                     {
                         await Application.Current.MainPage.DisplayAlert("Alert", "Room type is required", "Ok");
                         return;
@@ -1418,6 +1426,10 @@ namespace CalmeVan.ViewModel.AdsPost
                         DeleteImageModel model = await ServiceClientInstance.DeleteImageOperation(UserEmail, ss.Imageid);
 
                         UserDialogs.Instance.HideLoading();
+                        if (model is null)
+                        {
+                            return;
+                        }
                         if (model.IsSuccess)
                         {
                             UserDialogs.Instance.Toast(new ToastConfig("Property image successfully deleted.") { Position = ToastPosition.Bottom });

@@ -172,8 +172,11 @@ namespace CalmeVan.ViewModel.Home
                 if (CardIndex - 5 == 0)
                 {
                     // The page number is global, so the next request from any caller uses the
-                    // advanced page.
-                    AppConstants.Pagenum++;
+                    // advanced page. It advances only when the load below runs, so no page is skipped.
+                    if (HomePageSizeCount == 0 && CrossConnectivity.Current.IsConnected)
+                    {
+                        AppConstants.Pagenum++;
+                    }
                     GetMyHomePageData();
                 }
             }
@@ -253,11 +256,9 @@ namespace CalmeVan.ViewModel.Home
                                            select i;
                         Totalitem = homeResponse.data.Count;
                         List<AppDatum> mydat = new List<AppDatum>(orderedItems);
-                        // The existing list is emptied even when the response is not marked
-                        // succeeded, leaving it blank in that case.
-                        Mylistitem.Clear();
                         if (homeResponse.succeeded == true)
                         {
+                            Mylistitem.Clear();
                             ObservableCollection<AppDatum> data = new ObservableCollection<AppDatum>(orderedItems);
                             Mylistitem = data;
                             IsActive = false;
@@ -346,12 +347,12 @@ namespace CalmeVan.ViewModel.Home
                 {
 
                     AppVersionResponseClass responseResult = await ApiServices.ServiceClientInstance.GetVersionApp();
-                    string AndroidVersion = responseResult.Data.androidVersion;
-                    string IosVersion = responseResult.Data.iOSVersion;
+                    string AndroidVersion = responseResult.Data?.androidVersion;
+                    string IosVersion = responseResult.Data?.iOSVersion;
                     // Store URLs are saved before IsSuccess is checked, so they are written from
-                    // whatever Data holds; a null Data throws here.
-                    Xamarin.Essentials.Preferences.Set("AndroidUrl", responseResult.Data.androidAppURL);
-                    Xamarin.Essentials.Preferences.Set("IosdUrl", responseResult.Data.iOSAppURL);
+                    // whatever Data holds; a null Data writes null.
+                    Xamarin.Essentials.Preferences.Set("AndroidUrl", responseResult.Data?.androidAppURL);
+                    Xamarin.Essentials.Preferences.Set("IosdUrl", responseResult.Data?.iOSAppURL);
                     if (responseResult.IsSuccess)
                     {
                         if (Device.RuntimePlatform == "Android")
@@ -444,7 +445,7 @@ namespace CalmeVan.ViewModel.Home
                                 }
                                 else
                                 {
-                                    UserDialogs.Instance.Toast(new ToastConfig(homeResponse?.message.ToString()) { Position = ToastPosition.Top });
+                                    UserDialogs.Instance.Toast(new ToastConfig(Convert.ToString(homeResponse?.message)) { Position = ToastPosition.Top });
 
                                 }
 
@@ -470,7 +471,8 @@ namespace CalmeVan.ViewModel.Home
             }
             catch (Exception e)
             {
-               
+                HomePageSizeCount = 0;
+                UserDialogs.Instance.Toast(new ToastConfig(e.Message) { Position = ToastPosition.Top });
             }
         }
         /// <summary>

@@ -113,6 +113,10 @@ namespace CalmeVan.ViewModel.MyAds
                     var MyAdsPostResult = await ApiServices.ServiceClientInstance.GetUserAdsOperation(contentEmail.ToLower());
                     UserDialogs.Instance.HideLoading();
                     MyAdsPostCount = 0;
+                    if (MyAdsPostResult is null)
+                    {
+                        return;
+                    }
                     if (MyAdsPostResult.succeeded)
                     {
                         if (MyAdsPostResult.data.Count ==0)
@@ -159,12 +163,17 @@ namespace CalmeVan.ViewModel.MyAds
 
                 if (CrossConnectivity.Current.IsConnected)
                 {
+                    MyAdsPostCount++;
                     UserDialogs.Instance.ShowLoading("Loading Please  Wait...");
-                    // The delete result is not inspected; the success alert follows whenever the
-                    // call returns.
-                    await ApiServices.ServiceClientInstance.AsdDeletePostOperation(data.id);
+                    // The success alert follows only when the server reports the ad deleted.
+                    var result = await ApiServices.ServiceClientInstance.AsdDeletePostOperation(data.id);
                     UserDialogs.Instance.HideLoading();
                     MyAdsPostCount = 0;
+                    if (result?.IsSuccess != true)
+                    {
+                        await Application.Current.MainPage.DisplayAlert("Alert", result?.ErrorMessage, "Ok");
+                        return;
+                    }
 
                     AppConstants.HomeUITobeRefreshed = true;
                     await Application.Current.MainPage.DisplayAlert("Alert", "Property successfully deleted", "Ok");

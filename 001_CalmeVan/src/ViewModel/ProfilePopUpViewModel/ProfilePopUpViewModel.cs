@@ -22,6 +22,7 @@ namespace CalmeVan.ViewModel.ProfilePopUpViewModel
 
         public bool evaluesaver { get; set; }
         public bool pvaluesaver { get; set; }
+        public bool cvaluesaver { get; set; }
         public string EntryEmail
         {
             get => entryEmail;
@@ -68,7 +69,7 @@ namespace CalmeVan.ViewModel.ProfilePopUpViewModel
 
                 OnPropertyChanged(nameof(EntryNewConfirmPass));
                 var p = passwordvalidCheck();
-                evaluesaver = p;
+                cvaluesaver = p;
                 Passwordcomparemethod();
             }
         }
@@ -262,7 +263,7 @@ namespace CalmeVan.ViewModel.ProfilePopUpViewModel
         }
         void Passwordcomparemethod()
         {
-            if (pvaluesaver && evaluesaver)
+            if (pvaluesaver && cvaluesaver)
             {
                 MySetPasswordCommand = true;
             }
@@ -273,7 +274,7 @@ namespace CalmeVan.ViewModel.ProfilePopUpViewModel
         }
         bool emailviladition()
         {
-            var email = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$");
+            var email = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$");
             if (!email.IsMatch(EntryEmail))
             {
                 EmailError = "Enter Valid Email Address";
@@ -435,6 +436,10 @@ namespace CalmeVan.ViewModel.ProfilePopUpViewModel
                     UserSignInCount++;
                     UserProfileApiResponseClass _getUserSpecificData = await ApiServices.ServiceClientInstance.GetUserProfileData(EntryEmail.ToLower());
                     UserSignInCount = 0;
+                    if (_getUserSpecificData is null)
+                    {
+                        return;
+                    }
                     if (_getUserSpecificData.IsSuccess)
                     {
                         if (_getUserSpecificData.Data.RegeneratedOTP.ToString() == EntryPin.ToString())
@@ -478,6 +483,10 @@ namespace CalmeVan.ViewModel.ProfilePopUpViewModel
                     ForgetPasswordRequestModelClass _getEmailResponse = await ApiServices.ServiceClientInstance.ForgetPasswordOpertion(EntryEmail.ToLower());
                     UserDialogs.Instance.HideLoading();
                     UserSignInCount = 0;
+                    if (_getEmailResponse is null)
+                    {
+                        return;
+                    }
                     if (_getEmailResponse.IsSuccess)
                     {
                         Preferences.Set("CurrentPage", "C");
@@ -575,6 +584,10 @@ namespace CalmeVan.ViewModel.ProfilePopUpViewModel
                             SignUpApiResponseClass userSignupResult = await ApiServices.ServiceClientInstance.UserSignUpOPeration(Convert.ToString(EntryEmail.ToLower()), Convert.ToString(EntryPassword));
                             UserDialogs.Instance.HideLoading();
                             UserSignInCount = 0;
+                            if (userSignupResult is null)
+                            {
+                                return;
+                            }
                             if (userSignupResult.IsSuccess)
                             {
                                 await Application.Current.MainPage.DisplayAlert("Congratulation", "Account successfully signed up", "OK");

@@ -155,13 +155,21 @@ namespace CalmeVan.ViewModel.UserProfile
             {
                 if (CrossConnectivity.Current.IsConnected)
                 {
-                    UserProfileCount++;
-                    UserNameRequestModel _getUserSpecificData = await ApiServices.ServiceClientInstance.UserUpdateProfileData(MyEntryName, MyEmail.ToLower());
-                    UserProfileCount = 0;
-                    if (_getUserSpecificData.IsSuccess)
+                    try
                     {
-                        MyEntryName = MyEntryName;
-                        UserDialogs.Instance.Toast(new ToastConfig("User name updated successfully!!!") { Position = ToastPosition.Bottom });
+                        UserProfileCount++;
+                        UserNameRequestModel _getUserSpecificData = await ApiServices.ServiceClientInstance.UserUpdateProfileData(MyEntryName, MyEmail.ToLower());
+                        UserProfileCount = 0;
+                        if (_getUserSpecificData?.IsSuccess == true)
+                        {
+                            MyEntryName = MyEntryName;
+                            UserDialogs.Instance.Toast(new ToastConfig("User name updated successfully!!!") { Position = ToastPosition.Bottom });
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        UserProfileCount = 0;
+                        UserDialogs.Instance.Toast(new ToastConfig(ex.Message) { Position = ToastPosition.Bottom });
                     }
                 }
                 else
@@ -192,7 +200,7 @@ namespace CalmeVan.ViewModel.UserProfile
                             {
                                 MyImageVisible = false;
                                 LabelIconImageVisible = true;
-                                MyEntryName = "";
+                                MyEntryName = _getUserSpecificData.Data?.Name;
                             }
                             else
                             {
@@ -210,6 +218,7 @@ namespace CalmeVan.ViewModel.UserProfile
                 }
                 catch (Exception ex)
                 {
+                    UserProfileCount = 0;
                     UserDialogs.Instance.Toast(new ToastConfig(ex.Message) { Position = ToastPosition.Bottom });
                 }
             }
@@ -290,7 +299,7 @@ namespace CalmeVan.ViewModel.UserProfile
                     MyPicture = "";
                     UserUploadImageRequesModelClass userapiresponse = await ApiServices.ServiceClientInstance.UplaodUserProfileImage(MyEmail.ToLower(), imageData);
                     IsActive = false;
-                    if (userapiresponse.profileImgId != null)
+                    if (userapiresponse?.profileImgId != null)
                     {
                         MyImageVisible = true;
                         LabelIconImageVisible = false;
@@ -310,6 +319,7 @@ namespace CalmeVan.ViewModel.UserProfile
             }
             catch (Exception ex)
             {
+                IsActive = false;
                 UserDialogs.Instance.Toast(new ToastConfig(ex.Message) { Position = ToastPosition.Bottom });
             }
         }

@@ -58,6 +58,10 @@ namespace CalmeVan.Views.AreaLocation
                         return false;
                     });
                 }
+                else
+                {
+                    GenerateAllRoomLocations();
+                }
             }
 
             catch (Exception ex)
@@ -160,7 +164,7 @@ namespace CalmeVan.Views.AreaLocation
             {
                 IEnumerable<Location> location = await Geocoding.GetLocationsAsync(kk?.Description);
 
-                if (location != null)
+                if (location?.Any() == true)
                 {
                     var first = location?.FirstOrDefault();
                     var positionfrompin = new Position(first.Latitude, first.Longitude);
@@ -210,8 +214,8 @@ namespace CalmeVan.Views.AreaLocation
             if (MapViewModel.Mylistitem.Count > 0)
             {
                 // This wraps the index so repeated taps cycle through the rooms. With 3 rooms the
-                // taps visit indices 0, 1, 2, then 0 again.
-                if (MapViewModel.Mylistitem.Count == MapShiftCount)
+                // taps visit indices 0, 1, 2, then 0 again; a reload with fewer rooms starts over.
+                if (MapViewModel.Mylistitem.Count <= MapShiftCount)
                 {
                     MapShiftCount = 0;
                 }

@@ -107,7 +107,7 @@ namespace CalmeVan.Views.Map
         {
             try
             {
-                if (e.Value == "")
+                if (e.Value == null || e.Value == "")
                 {
                     return;
                 }
