@@ -62,7 +62,7 @@ namespace CalmeVan.Services
             try
             {
 
-                var response = await client.GetAsync("HomePage/Rooms?PageNumber=" + PageNumber + "&PageSize=" + pagesize.ToString() + "&Area=" + Area + "&RoomType=" + RoomType);
+                var response = await client.GetAsync("HomePage/Rooms?PageNumber=" + PageNumber + "&PageSize=" + pagesize.ToString() + "&Area=" + System.Uri.EscapeDataString(Area ?? "") + "&RoomType=" + System.Uri.EscapeDataString(RoomType ?? ""));
                 response.EnsureSuccessStatusCode();
                 using (var stream = await response.Content.ReadAsStreamAsync())
                 using (var streamReader = new StreamReader(stream))
@@ -333,7 +333,7 @@ namespace CalmeVan.Services
             try
             {
 
-                var response = await client.GetAsync("HomePage/RoomsWithAreas?AreasName=" + args);
+                var response = await client.GetAsync("HomePage/RoomsWithAreas?AreasName=" + System.Uri.EscapeDataString(args ?? ""));
                 response.EnsureSuccessStatusCode();
                 using (var stream = await response.Content.ReadAsStreamAsync())
                 using (var streamReader = new StreamReader(stream))

@@ -1162,18 +1162,15 @@ namespace CalmeVan.ViewModel.AdsPost
                     // A fresh GUID name per photo keeps successive picks from overwriting each
                     // other's cache file.
                     string newFile = Path.Combine(FileSystem.CacheDirectory, $"" + guid + ".png");
-                    var stream = uploadPhoto.GetStream();
-
-
+                    using (var stream = uploadPhoto.GetStream())
                     using (var newStream = File.OpenWrite(newFile))
                         await stream.CopyToAsync(newStream);
-                    var jpgstream = await ImageService.Instance
+                    using (var jpgstream = await ImageService.Instance
                     .LoadFile(newFile)
 
                     .DownSample(300, 300)
-                    .AsJPGStreamAsync();
-
-                    uploadPhotoAsync(jpgstream);
+                    .AsJPGStreamAsync())
+                        uploadPhotoAsync(jpgstream);
                 }
 
 
@@ -1197,18 +1194,15 @@ namespace CalmeVan.ViewModel.AdsPost
 
                     var guid = System.Guid.NewGuid();
                     string newFile = Path.Combine(FileSystem.CacheDirectory, $"" + guid + ".png");
-                    var stream = uploadPhoto.GetStream();
-
-
+                    using (var stream = uploadPhoto.GetStream())
                     using (var newStream = File.OpenWrite(newFile))
                         await stream.CopyToAsync(newStream);
-                    var jpgstream = await ImageService.Instance
+                    using (var jpgstream = await ImageService.Instance
                     .LoadFile(newFile)
 
                      .DownSample(900, 900)
-                    .AsJPGStreamAsync();
-
-                    uploadPhotoAsync(jpgstream);
+                    .AsJPGStreamAsync())
+                        uploadPhotoAsync(jpgstream);
                 }
             }
 
@@ -1310,18 +1304,15 @@ namespace CalmeVan.ViewModel.AdsPost
 
                     var guid = System.Guid.NewGuid();
                     string newFile = Path.Combine(FileSystem.CacheDirectory, $"" + guid + ".png");
-                    var stream = takePhoto.GetStream();
-
-
+                    using (var stream = takePhoto.GetStream())
                     using (var newStream = File.OpenWrite(newFile))
                         await stream.CopyToAsync(newStream);
-                    var jpgstream = await ImageService.Instance
+                    using (var jpgstream = await ImageService.Instance
                     .LoadFile(newFile)
 
                     .DownSample(300, 300)
-                    .AsJPGStreamAsync();
-
-                    TakePhotoAsync(jpgstream);
+                    .AsJPGStreamAsync())
+                        TakePhotoAsync(jpgstream);
                 }
             }
             else
@@ -1342,20 +1333,17 @@ namespace CalmeVan.ViewModel.AdsPost
 
                     var guid = System.Guid.NewGuid();
                     string newFile = Path.Combine(FileSystem.CacheDirectory, $"" + guid + ".png");
-                    var stream = takePhoto.GetStream();
-
-
+                    using (var stream = takePhoto.GetStream())
                     using (var newStream = File.OpenWrite(newFile))
                         await stream.CopyToAsync(newStream);
 
 
-                    var jpgstream = await ImageService.Instance
+                    using (var jpgstream = await ImageService.Instance
                     .LoadFile(newFile)
 
                      .DownSample(900, 900)
-                    .AsJPGStreamAsync();
-
-                    TakePhotoAsync(jpgstream);
+                    .AsJPGStreamAsync())
+                        TakePhotoAsync(jpgstream);
                 }
             }
 
@@ -1404,8 +1392,8 @@ namespace CalmeVan.ViewModel.AdsPost
         #region Delete Image Operation
         /// <summary>
         /// The image is removed from the list first. A server delete is sent only while other
-        /// images remain. When the last image is removed, no request is sent, and the view returns
-        /// to the empty state.
+        /// images remain and a listing is being edited. When the last image is removed, no request
+        /// is sent, and the view returns to the empty state.
         /// </summary>
         private async void DeleteImageOpertaion(object obj)
         {
@@ -1417,7 +1405,7 @@ namespace CalmeVan.ViewModel.AdsPost
                 MyImagePathData.Remove(ss);
                 AdsPostCount = 0;
 
-                if (MyImagePathData.Count != 0)
+                if (MyImagePathData.Count != 0 && VisibleUpdatePoatAds)
                 {
                     if (Plugin.Connectivity.CrossConnectivity.Current.IsConnected)
                     {
@@ -1439,7 +1427,7 @@ namespace CalmeVan.ViewModel.AdsPost
                         }
                         else
                         {
-                            await Application.Current.MainPage.DisplayAlert("Success", model.ErrorMessage, "OK");
+                            await Application.Current.MainPage.DisplayAlert("Alert", model.ErrorMessage, "OK");
 
                         }
 
@@ -1449,7 +1437,7 @@ namespace CalmeVan.ViewModel.AdsPost
                         UserDialogs.Instance.Toast(new ToastConfig("Please connect your device to internet!!!") { Position = ToastPosition.Bottom });
                     }
                 }
-                else
+                else if (MyImagePathData.Count == 0)
                 {
                     MycarouselVisible = false;
                     MyAdsVisible = true;

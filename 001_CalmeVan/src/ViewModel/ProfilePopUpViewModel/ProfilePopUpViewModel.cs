@@ -529,6 +529,7 @@ namespace CalmeVan.ViewModel.ProfilePopUpViewModel
                     {
                         if (CrossConnectivity.Current.IsConnected)
                         {
+                            UserSignInCount++;
                             UserDialogs.Instance.ShowLoading("Loading Please Wait...");
                             CommonResponseModel userResponse = await ApiServices.ServiceClientInstance.GetUserData(Convert.ToString(EntryEmail.ToLower()), Convert.ToString(EntryPassword));
                             UserDialogs.Instance.HideLoading();
@@ -580,6 +581,7 @@ namespace CalmeVan.ViewModel.ProfilePopUpViewModel
                     {
                         if (CrossConnectivity.Current.IsConnected)
                         {
+                            UserSignInCount++;
                             UserDialogs.Instance.ShowLoading("Loading Please Wait...");
                             SignUpApiResponseClass userSignupResult = await ApiServices.ServiceClientInstance.UserSignUpOPeration(Convert.ToString(EntryEmail.ToLower()), Convert.ToString(EntryPassword));
                             UserDialogs.Instance.HideLoading();

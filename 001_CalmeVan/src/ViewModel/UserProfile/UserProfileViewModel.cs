@@ -243,17 +243,18 @@ namespace CalmeVan.ViewModel.UserProfile
 
                 var guid = Guid.NewGuid();
                 newFile = System.IO.Path.Combine(FileSystem.CacheDirectory, guid.ToString() + ".png");
-                var source = result.GetStream();
+                using (var source = result.GetStream())
                 using (var newStream = File.OpenWrite(newFile))
                 await source.CopyToAsync(newStream);
 
-                var uploadStream = await FFImageLoading.ImageService.Instance
+                using (var uploadStream = await FFImageLoading.ImageService.Instance
                     .LoadFile(newFile)
                     .DownSample(500, 500)
-                    .AsJPGStreamAsync(quality: 80);
-
-                PhotoPath = newFile;
-                LoadPhotoAsync(uploadStream);
+                    .AsJPGStreamAsync(quality: 80))
+                {
+                    PhotoPath = newFile;
+                    await LoadPhotoAsync(uploadStream);
+                }
             }
             else
             {
@@ -267,17 +268,18 @@ namespace CalmeVan.ViewModel.UserProfile
 
                 var guid = Guid.NewGuid();
                 newFile = System.IO.Path.Combine(FileSystem.CacheDirectory, guid.ToString() + ".png");
-                var source = result.GetStream();
+                using (var source = result.GetStream())
                 using (var newStream = File.OpenWrite(newFile))
                 await source.CopyToAsync(newStream);
 
-                var uploadStream = await FFImageLoading.ImageService.Instance
+                using (var uploadStream = await FFImageLoading.ImageService.Instance
                     .LoadFile(newFile)
                     .DownSample(800, 800)
-                    .AsJPGStreamAsync(quality: 80);
-
-                PhotoPath = newFile;
-                LoadPhotoAsync(uploadStream);
+                    .AsJPGStreamAsync(quality: 80))
+                {
+                    PhotoPath = newFile;
+                    await LoadPhotoAsync(uploadStream);
+                }
             }
         }
 

@@ -68,6 +68,7 @@ namespace CalmeVan.Views.AreaLocation
             {
                 busyindicator.IsVisible = false;
                 busyindicator.IsBusy = false;
+                await DisplayAlert("Error", ex.Message, "OK");
             }
         }
 
