@@ -25,7 +25,7 @@ namespace Plugin.Media.Abstractions
         public bool RotateImage { get; set; }
     }
 
-    public class MediaFile
+    public class MediaFile : IDisposable
     {
         public MediaFile(string path)
         {
@@ -35,6 +35,11 @@ namespace Plugin.Media.Abstractions
         public string Path { get; }
 
         public Stream GetStream() => File.OpenRead(Path);
+
+        // Holds nothing open: each stream from GetStream is its caller's to dispose.
+        public void Dispose()
+        {
+        }
     }
 }
 

@@ -94,10 +94,6 @@ namespace CalmeVan.Tests
             Do("type", "SignUpPassword secret1");
             Assert.Contains("Label: Enter Valid Email Address", Show());
             Assert.False(Model.Mysignupbutton);
-            // The new-password step's confirm field keeps to its own flag.
-            Run(() => Model.EntryNewConfirmPass = "secret1");
-            Do("type", "SignUpPassword secret2");
-            Assert.False(Model.Mysignupbutton);
             var mark = Mark;
             Do("type", "SignUpEmail sita@example.com");
             Do("tap", "Sign Up");

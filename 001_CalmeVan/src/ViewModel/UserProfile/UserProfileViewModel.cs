@@ -243,6 +243,7 @@ namespace CalmeVan.ViewModel.UserProfile
 
                 var guid = Guid.NewGuid();
                 newFile = System.IO.Path.Combine(FileSystem.CacheDirectory, guid.ToString() + ".png");
+                using (result)
                 using (var source = result.GetStream())
                 using (var newStream = File.OpenWrite(newFile))
                 await source.CopyToAsync(newStream);
@@ -268,6 +269,7 @@ namespace CalmeVan.ViewModel.UserProfile
 
                 var guid = Guid.NewGuid();
                 newFile = System.IO.Path.Combine(FileSystem.CacheDirectory, guid.ToString() + ".png");
+                using (result)
                 using (var source = result.GetStream())
                 using (var newStream = File.OpenWrite(newFile))
                 await source.CopyToAsync(newStream);
