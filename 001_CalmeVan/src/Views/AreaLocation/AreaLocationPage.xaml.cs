@@ -165,9 +165,9 @@ namespace CalmeVan.Views.AreaLocation
             {
                 IEnumerable<Location> location = await Geocoding.GetLocationsAsync(kk?.Description);
 
-                if (location?.Any() == true)
+                var first = location?.FirstOrDefault();
+                if (first != null)
                 {
-                    var first = location?.FirstOrDefault();
                     var positionfrompin = new Position(first.Latitude, first.Longitude);
                     map.MoveToRegion(Xamarin.Forms.GoogleMaps.MapSpan.FromCenterAndRadius(positionfrompin, Distance.FromMeters(500)));
                 }
